@@ -1,0 +1,116 @@
+// Stand-in for Unity's engine: plain 2D physics. Colliders are the boxes around their shapes at their
+// objects' positions, rotation ignored; a falling body rests on a solid collider's top and slides with friction.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum RigidbodyConstraints2D { None, FreezePositionX }
+
+    public class Rigidbody2D : Component
+    {
+        private const float Gravity = -9.81f, Friction = 0.4f;
+        private Vector2 force;
+
+        public float mass = 1, gravityScale = 1, angularVelocity;
+        public Vector2 velocity;
+        public RigidbodyConstraints2D constraints;
+
+        /// <summary>Changes the velocity by force / mass × deltaTime at the next step.</summary>
+        public void AddForce(Vector2 force) => this.force += force;
+
+        internal void Step()
+        {
+            float dt = Time.deltaTime;
+            velocity += force * (dt / mass) + new Vector2(0, Gravity * gravityScale * dt);
+            force = Vector2.zero;
+            if (constraints == RigidbodyConstraints2D.FreezePositionX)
+                velocity.x = 0;
+            var move = velocity * dt;
+            var body = GetComponent<Collider2D>();
+            bool grounded = false;
+            if (body != null && velocity.y <= 0)
+            {
+                var (min, max) = body.Box;
+                foreach (var solid in Physics2D.Colliders.Where(c => !c.isTrigger && c != body))
+                {
+                    var (low, high) = solid.Box;
+                    if (min.x + move.x < high.x && max.x + move.x > low.x && min.y >= high.y - 0.001f && min.y + move.y <= high.y)
+                    {
+                        move.y = high.y - min.y;
+                        velocity.y = 0;
+                        grounded = true;
+                    }
+                }
+            }
+            if (grounded)
+                velocity.x = Math.Sign(velocity.x) * Math.Max(0, Math.Abs(velocity.x) - Friction * -Gravity * gravityScale * dt);
+            transform.position = new Vector3(transform.position.x + move.x, transform.position.y + move.y, transform.position.z);
+        }
+    }
+
+    public abstract class Collider2D : Component
+    {
+        public bool isTrigger;
+
+        internal abstract (Vector2 min, Vector2 max) Box { get; }
+
+        internal bool Overlaps(Collider2D other) =>
+            Box.min.x <= other.Box.max.x && Box.max.x >= other.Box.min.x && Box.min.y <= other.Box.max.y && Box.max.y >= other.Box.min.y;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1, 1);
+
+        internal override (Vector2 min, Vector2 max) Box =>
+            ((Vector2)transform.position - size * 0.5f, (Vector2)transform.position + size * 0.5f);
+    }
+
+    public class EdgeCollider2D : Collider2D
+    {
+        public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+
+        internal override (Vector2 min, Vector2 max) Box =>
+            (new Vector2(points.Min(p => p.x), points.Min(p => p.y)) + transform.position,
+             new Vector2(points.Max(p => p.x), points.Max(p => p.y)) + transform.position);
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+    }
+
+    public static class Physics2D
+    {
+        internal static readonly HashSet<(Collider2D body, Collider2D trigger)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        internal static List<Collider2D> Colliders => Engine.Live.OfType<Collider2D>().ToList();
+
+        /// <summary>A collider whose box meets the box around the segment from origin along direction × distance.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            var end = origin + direction * distance;
+            var hit = Colliders.FirstOrDefault(c => Math.Min(origin.x, end.x) <= c.Box.max.x && Math.Max(origin.x, end.x) >= c.Box.min.x
+                && Math.Min(origin.y, end.y) <= c.Box.max.y && Math.Max(origin.y, end.y) >= c.Box.min.y);
+            return new RaycastHit2D { collider = hit };
+        }
+
+        /// <summary>Moves the bodies, then sends OnTriggerEnter2D to a trigger's behaviours when a body's collider starts to overlap it.</summary>
+        internal static void Step()
+        {
+            foreach (var body in Engine.Live.OfType<Rigidbody2D>().ToList())
+                body.Step();
+            foreach (var trigger in Colliders.Where(c => c.isTrigger))
+                foreach (var body in Colliders.Where(c => c.GetComponent<Rigidbody2D>() != null))
+                {
+                    if (!trigger.Overlaps(body))
+                        touching.Remove((body, trigger));
+                    else if (touching.Add((body, trigger)))
+                        foreach (var behaviour in trigger.gameObject.components.OfType<MonoBehaviour>().ToList())
+                            Engine.Send(behaviour, "OnTriggerEnter2D", body);
+                }
+        }
+    }
+}
