@@ -64,8 +64,8 @@ public class EnemyManager : MonoBehaviour
         {
             availableUpgrades--;
             Debug.Log("Upgrading Enemy");
-            // Range upper bound is exclusive, so only categories 0-3 are drawn.
-            int category = UnityEngine.Random.Range(0, 4);
+            // Range upper bound is exclusive, so 5 draws all categories 0-4.
+            int category = UnityEngine.Random.Range(0, 5);
             int randomIndex = 0;
             Debug.Log(category);
             switch (category)

@@ -115,7 +115,8 @@ public class GameManager : MonoBehaviour
         // Upgrades banked at the last win are applied only when the next round starts.
         em.spendUpgrades();
 
-        // Rearms goals so the next jar collision can end the round again.
+        // Rearms goals and the winner so the next jar collision can end the round again.
+        isLeftSideWinner = false;
         foreach (GoalLine goal in Goals)
         {
             goal.collidedWithHoneyJar = false;

@@ -145,9 +145,9 @@ public class StoreManager : MonoBehaviour
     }
 
     public void RemoveFlyUpgrade() {
-        // The button needs 250 but only 150 is taken, and at least five flies always remain.
+        // Costs 250, and at least five flies always remain.
         if(this.money >= 250 && gm.Flies.Count > 5) {
-            this.money -= 150;
+            this.money -= 250;
             int index = UnityEngine.Random.Range(0, gm.Flies.Count);
             Fly toRemove = gm.Flies[index];
             gm.Flies.Remove(toRemove);
