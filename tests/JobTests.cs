@@ -83,12 +83,7 @@ public class JobTests : Play
         int free = gm.pm.freeBees.Count;
         Press("\n");
         Assert.Equal(free, gm.pm.freeBees.Count);
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        Press(" ");
-        Application.quitting -= onQuit;
-        Assert.True(quit);
+        Assert.True(Quits(" "));
     }
 
     [Fact]
@@ -199,12 +194,7 @@ public class JobTests : Play
     public void EscapeQuits()
     {
         Start();
-        bool quit = false;
-        Action onQuit = () => quit = true;
-        Application.quitting += onQuit;
-        Press("\u001b");
-        Application.quitting -= onQuit;
-        Assert.True(quit);
+        Assert.True(Quits("\u001b"));
     }
 
     [Fact]

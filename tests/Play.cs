@@ -36,6 +36,17 @@ public abstract class Play
         }
     }
 
+    /// <summary>Whether the keys make the game quit.</summary>
+    protected bool Quits(string keys)
+    {
+        bool quit = false;
+        Action onQuit = () => quit = true;
+        Application.quitting += onQuit;
+        Press(keys);
+        Application.quitting -= onQuit;
+        return quit;
+    }
+
     /// <summary>Presses the key (none when empty) every frame until done, for at most the given frames.</summary>
     protected bool Until(Func<bool> done, string key = "", int frames = 5000)
     {
