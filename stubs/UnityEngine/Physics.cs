@@ -56,8 +56,9 @@ namespace UnityEngine
 
         internal abstract (Vector2 min, Vector2 max) Box { get; }
 
-        internal bool Overlaps(Collider2D other) =>
-            Box.min.x <= other.Box.max.x && Box.max.x >= other.Box.min.x && Box.min.y <= other.Box.max.y && Box.max.y >= other.Box.min.y;
+        /// <summary>Whether two boxes meet, edges included.</summary>
+        internal static bool Meet((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b) =>
+            a.min.x <= b.max.x && a.max.x >= b.min.x && a.min.y <= b.max.y && a.max.y >= b.min.y;
     }
 
     public class BoxCollider2D : Collider2D
@@ -92,9 +93,8 @@ namespace UnityEngine
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
             var end = origin + direction * distance;
-            var hit = Colliders.FirstOrDefault(c => Math.Min(origin.x, end.x) <= c.Box.max.x && Math.Max(origin.x, end.x) >= c.Box.min.x
-                && Math.Min(origin.y, end.y) <= c.Box.max.y && Math.Max(origin.y, end.y) >= c.Box.min.y);
-            return new RaycastHit2D { collider = hit };
+            var segment = (new Vector2(Math.Min(origin.x, end.x), Math.Min(origin.y, end.y)), new Vector2(Math.Max(origin.x, end.x), Math.Max(origin.y, end.y)));
+            return new RaycastHit2D { collider = Colliders.FirstOrDefault(c => Collider2D.Meet(segment, c.Box)) };
         }
 
         /// <summary>Moves the bodies, then sends OnTriggerEnter2D to a trigger's behaviours when a body's collider starts to overlap it.</summary>
@@ -102,10 +102,12 @@ namespace UnityEngine
         {
             foreach (var body in Engine.Live.OfType<Rigidbody2D>().ToList())
                 body.Step();
-            foreach (var trigger in Colliders.Where(c => c.isTrigger))
-                foreach (var body in Colliders.Where(c => c.GetComponent<Rigidbody2D>() != null))
+            var colliders = Colliders;
+            var bodies = colliders.Where(c => c.GetComponent<Rigidbody2D>() != null).ToList();
+            foreach (var trigger in colliders.Where(c => c.isTrigger))
+                foreach (var body in bodies)
                 {
-                    if (!trigger.Overlaps(body))
+                    if (!Collider2D.Meet(trigger.Box, body.Box))
                         touching.Remove((body, trigger));
                     else if (touching.Add((body, trigger)))
                         foreach (var behaviour in trigger.gameObject.components.OfType<MonoBehaviour>().ToList())
