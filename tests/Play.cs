@@ -69,11 +69,11 @@ public abstract class Play
             return done();
         });
 
-    /// <summary>Starts play and sends bees, with Q too under --cheat, until the store opens.</summary>
-    protected void WinRound(string keys = " ")
+    /// <summary>Starts play and sends bees until the store opens.</summary>
+    protected void WinRound()
     {
         Press(" ");
-        Assert.True(Until(() => gm.um.panel.activeSelf, keys));
+        Assert.True(Until(() => gm.um.panel.activeSelf, " "));
     }
 
     protected static int Hits(string text) => int.Parse(text.Substring(text.IndexOf(' ') + 1));
