@@ -20,7 +20,7 @@ namespace UnityEngine
         /// <summary>Changes the velocity by force / mass × deltaTime at the next step.</summary>
         public void AddForce(Vector2 force) => this.force += force;
 
-        internal void Step()
+        internal void Step(List<Collider2D> colliders)
         {
             float dt = Time.deltaTime;
             velocity += force * (dt / mass) + new Vector2(0, Gravity * gravityScale * dt);
@@ -33,7 +33,7 @@ namespace UnityEngine
             if (body != null && velocity.y <= 0)
             {
                 var (min, max) = body.Box;
-                foreach (var solid in Physics2D.Colliders.Where(c => !c.isTrigger && c != body))
+                foreach (var solid in colliders.Where(c => !c.isTrigger && c != body))
                 {
                     var (low, high) = solid.Box;
                     if (min.x + move.x < high.x && max.x + move.x > low.x && min.y >= high.y - 0.001f && min.y + move.y <= high.y)
@@ -100,9 +100,9 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends OnTriggerEnter2D to a trigger's behaviours when a body's collider starts to overlap it.</summary>
         internal static void Step()
         {
-            foreach (var body in Engine.Live.OfType<Rigidbody2D>().ToList())
-                body.Step();
             var colliders = Colliders;
+            foreach (var body in Engine.Live.OfType<Rigidbody2D>().ToList())
+                body.Step(colliders);
             var bodies = colliders.Where(c => c.GetComponent<Rigidbody2D>() != null).ToList();
             foreach (var trigger in colliders.Where(c => c.isTrigger))
                 foreach (var body in bodies)
