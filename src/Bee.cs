@@ -79,35 +79,35 @@ public class Bee : MonoBehaviour
         pm.usedBees.Add(this);
         pm.freeBees.Remove(this);
         animating = true;
-        float je = 0f;
+        float elapsed = 0f;
 
-        while (je < time)
+        while (elapsed < time)
         {
-            this.transform.position = Vector2.Lerp(startPosition, endPosition, je / time);
-            je += Time.deltaTime;
+            this.transform.position = Vector2.Lerp(startPosition, endPosition, elapsed / time);
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
-        je = 0f;
+        elapsed = 0f;
         RippleSprite.GetComponent<SpriteRenderer>().color = Color.red;
         // The jar is hit once, at the end of the outward leg, with Force scaled by
         // ForceMultiplier.
         hj.Hit(true, Force*ForceMultiplier, "Bee");
 
         // Keeps the red ripple visible for about 75 ms.
-        while (je < 0.075f)
+        while (elapsed < 0.075f)
         {
-            je += Time.deltaTime;
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
         RippleSprite.GetComponent<SpriteRenderer>().color = Color.clear;
 
-        je = 0f;
-        while (je < time)
+        elapsed = 0f;
+        while (elapsed < time)
         {
-            this.transform.position = Vector2.Lerp(endPosition, startPosition, je / time);
-            je += Time.deltaTime;
+            this.transform.position = Vector2.Lerp(endPosition, startPosition, elapsed / time);
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
@@ -124,13 +124,13 @@ public class Bee : MonoBehaviour
         if (!upgradeAnimating)
         {
             upgradeAnimating = true;
-            float je = 0f;
+            float elapsed = 0f;
             UpgradeSprite.GetComponent<SpriteRenderer>().color = Color.white;
 
-            while (je < time)
+            while (elapsed < time)
             {
-                UpgradeSprite.transform.position = Vector2.Lerp(startPosition, endPosition, je / time);
-                je += Time.deltaTime;
+                UpgradeSprite.transform.position = Vector2.Lerp(startPosition, endPosition, elapsed / time);
+                elapsed += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
 

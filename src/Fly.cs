@@ -78,34 +78,34 @@ public class Fly : MonoBehaviour
         em.usedFlies.Add(this);
         em.freeFlies.Remove(this);
         animating = true;
-        float je = 0f;
+        float elapsed = 0f;
 
-        while (je < time)
+        while (elapsed < time)
         {
-            this.transform.position = Vector2.Lerp(startPosition, endPosition, je / time);
-            je += Time.deltaTime;
+            this.transform.position = Vector2.Lerp(startPosition, endPosition, elapsed / time);
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
-        je = 0f;
+        elapsed = 0f;
         RippleSprite.GetComponent<SpriteRenderer>().color = Color.red;
         // False marks a right-side hit, so HoneyJar reverses the force to push left.
         hj.Hit(false, Force*ForceMultiplier, "Fly");
 
         // Keeps the red ripple visible for about 75 ms.
-        while (je < 0.075f)
+        while (elapsed < 0.075f)
         {
-            je += Time.deltaTime;
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
         RippleSprite.GetComponent<SpriteRenderer>().color = Color.clear;
 
-        je = 0f;
-        while (je < time)
+        elapsed = 0f;
+        while (elapsed < time)
         {
-            this.transform.position = Vector2.Lerp(endPosition, startPosition, je / time);
-            je += Time.deltaTime;
+            this.transform.position = Vector2.Lerp(endPosition, startPosition, elapsed / time);
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
@@ -122,13 +122,13 @@ public class Fly : MonoBehaviour
         if (!upgradeAnimating)
         {
             upgradeAnimating = true;
-            float je = 0f;
+            float elapsed = 0f;
             UpgradeSprite.GetComponent<SpriteRenderer>().color = Color.white;
 
-            while (je < time)
+            while (elapsed < time)
             {
-                UpgradeSprite.transform.position = Vector2.Lerp(startPosition, endPosition, je / time);
-                je += Time.deltaTime;
+                UpgradeSprite.transform.position = Vector2.Lerp(startPosition, endPosition, elapsed / time);
+                elapsed += Time.deltaTime;
                 yield return new WaitForEndOfFrame();
             }
 

@@ -26,11 +26,11 @@ public class HoneyWave : MonoBehaviour
         // wave ends.
         gm.um.buttons[6].interactable = false;
         runningAnimation = true;
-        float je = 0f;
-        while (je < time)
+        float elapsed = 0f;
+        while (elapsed < time)
         {
-            this.transform.position = Vector2.Lerp(startPosition, endPosition, je / time);
-            je += Time.deltaTime;
+            this.transform.position = Vector2.Lerp(startPosition, endPosition, elapsed / time);
+            elapsed += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
 
