@@ -22,7 +22,7 @@ public class AudioManager : MonoBehaviour
         foreach (var audioClip in audioClips)
         {
             if (audioClip.Name == clipName)
-                PlayAudioClip(audioClip.MyClip as AudioClip, Random.Range(0.2f, audioClip.Volume));
+                PlayAudioClip(audioClip.MyClip, Random.Range(0.2f, audioClip.Volume));
         }
     }
 
@@ -41,22 +41,22 @@ public class AudioManager : MonoBehaviour
         // Replaces any clips assigned in the inspector; only these three names can be played.
         audioClips = new List<Clip>();
 
-        Clip _tmpObj = new Clip();
-        _tmpObj.Name = "Glass Ping";
-        _tmpObj.Volume = 1f;
-        _tmpObj.MyClip = Resources.Load("glassPing") as AudioClip;
-        audioClips.Add(_tmpObj);
+        Clip glassPing = new Clip();
+        glassPing.Name = "Glass Ping";
+        glassPing.Volume = 1f;
+        glassPing.MyClip = Resources.Load("glassPing") as AudioClip;
+        audioClips.Add(glassPing);
 
-        Clip _tmpObj1 = new Clip();
-        _tmpObj1.Name = "Swoop";
-        _tmpObj1.Volume = 1f;
-        _tmpObj1.MyClip = Resources.Load("swoop") as AudioClip;
-        audioClips.Add(_tmpObj1);
+        Clip swoop = new Clip();
+        swoop.Name = "Swoop";
+        swoop.Volume = 1f;
+        swoop.MyClip = Resources.Load("swoop") as AudioClip;
+        audioClips.Add(swoop);
 
-        Clip _tmpObj2 = new Clip();
-        _tmpObj2.Name = "Jar Glass Break";
-        _tmpObj2.Volume = 1f;
-        _tmpObj2.MyClip = Resources.Load("jarGlassBreak") as AudioClip;
-        audioClips.Add(_tmpObj2);
+        Clip jarGlassBreak = new Clip();
+        jarGlassBreak.Name = "Jar Glass Break";
+        jarGlassBreak.Volume = 1f;
+        jarGlassBreak.MyClip = Resources.Load("jarGlassBreak") as AudioClip;
+        audioClips.Add(jarGlassBreak);
     }
 }
