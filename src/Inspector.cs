@@ -8,8 +8,7 @@ public class Inspector : MonoBehaviour
 {
     private void OnDrawGizmos() {
         EdgeCollider2D edgeCollider = GetComponent<EdgeCollider2D>();
-        BoxCollider2D BoxCollider = GetComponent<BoxCollider2D>();
-        Transform transform = GetComponent<Transform>();
+        BoxCollider2D boxCollider = GetComponent<BoxCollider2D>();
         if(edgeCollider != null) {
             int index = 0;
             // Each point is joined to the next, so a collider with N points draws N-1 segments;
@@ -26,13 +25,13 @@ public class Inspector : MonoBehaviour
                 }
             }
         }
-        if(BoxCollider != null) {
+        if(boxCollider != null) {
             // Corners are half the box size either side of the object's position, e.g. size (2,4)
             // at (0,0) gives corners at (±1, ±2).
-            Vector3 topleft = new Vector3(transform.position.x - BoxCollider.size.x/2, transform.position.y + BoxCollider.size.y/2, 0);
-            Vector3 botleft = new Vector3(transform.position.x - BoxCollider.size.x/2, transform.position.y - BoxCollider.size.y/2, 0);
-            Vector3 botright = new Vector3(transform.position.x + BoxCollider.size.x/2, transform.position.y - BoxCollider.size.y/2, 0);
-            Vector3 topright = new Vector3(transform.position.x + BoxCollider.size.x/2, transform.position.y + BoxCollider.size.y/2, 0);
+            Vector3 topleft = new Vector3(transform.position.x - boxCollider.size.x/2, transform.position.y + boxCollider.size.y/2, 0);
+            Vector3 botleft = new Vector3(transform.position.x - boxCollider.size.x/2, transform.position.y - boxCollider.size.y/2, 0);
+            Vector3 botright = new Vector3(transform.position.x + boxCollider.size.x/2, transform.position.y - boxCollider.size.y/2, 0);
+            Vector3 topright = new Vector3(transform.position.x + boxCollider.size.x/2, transform.position.y + boxCollider.size.y/2, 0);
 
             Gizmos.color = Color.red;
 
