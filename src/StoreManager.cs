@@ -71,7 +71,7 @@ public class StoreManager : MonoBehaviour
     /// </summary>
     public void setActiveButtons() {
         for(int i = 0; i < gm.um.buttons.Count; i++) {
-            if(i == 6) { // Disable the clear button
+            if(i == 6) { // The close button is left to the honey wave
                 continue;
             }
             gm.um.buttons[i].interactable = false;
